@@ -16,6 +16,8 @@ namespace Wp7EasyBackup.ViewModels
         public BackupViewModel()
         {
             IsReady = true;
+
+            // Read once here; a later change to the manager's value is not reflected.
             DeviceInformation = ViewAndModelManager.DeviceInformation;
 
             BackupCommand = new UiCommand();
@@ -34,6 +36,7 @@ namespace Wp7EasyBackup.ViewModels
         {
             // IsReady goes false before the tool starts. It comes back true from the completion
             // callback, or from an update seen after the tool has exited.
+            // Cleared before starting; only the callbacks below set it back to true.
             IsReady = false;
 
             // A new process object per click. Both callbacks run on the UI thread through
@@ -41,11 +44,14 @@ namespace Wp7EasyBackup.ViewModels
             var backupProcess = new BackupProcess();
             backupProcess.Start(() =>
                                     {
+                                        // Copies progress from the process and stays not ready while OperationInProgress
+                                        // is true.
                                         Percent = backupProcess.Percent;
                                         IsReady = !backupProcess.OperationInProgress;
                                     }, () =>
                                            {
                                                // When the backup is complete
+                                               // The second callback restores the idle state: ready, with progress reset to 0.
                                                IsReady = true;
                                                // Resets the bar after completion, whether the tool
                                                // succeeded or failed.
