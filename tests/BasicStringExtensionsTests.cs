@@ -12,8 +12,9 @@ namespace Wp7EasyBackup.Tests
         }
 
         [Fact]
-        public void ExtractGivesAnEmptyStringWithoutTheEndMarkerOrText()
+        public void ExtractGivesAnEmptyStringWithoutEitherMarkerOrText()
         {
+            Assert.Equal(string.Empty, "Progress 42%".Extract(": ", "%"));
             Assert.Equal(string.Empty, "Progress: 42".Extract(": ", "%"));
             Assert.Equal(string.Empty, "Progress: %".Extract(": ", "%"));
             Assert.Equal(string.Empty, string.Empty.Extract(": ", "%"));

@@ -76,6 +76,20 @@ namespace Wp7EasyBackup.Tests
         }
 
         [Fact]
+        public void DeviceListningReadsAListLongerThanThePipeHolds()
+        {
+            ConnectPhone();
+            File.AppendAllText(PhoneFile, "Note: " + new string('x', 200000) + "\n");
+
+            DeviceInformation information = null;
+            var listing = new Thread(() => information = new DeviceListning().DeviceInformation) { IsBackground = true };
+            listing.Start();
+
+            Assert.True(listing.Join(TimeSpan.FromSeconds(60)), "the /list run did not end");
+            Assert.Equal("0123", information.SerialNumber);
+        }
+
+        [Fact]
         public void DeviceListningLeavesEveryFieldEmptyWithNoPhone()
         {
             File.Delete(PhoneFile);

@@ -122,6 +122,8 @@ namespace Wp7EasyBackup.Helpers
             int secondMatchLength = secondEncounterMatch.Length;
             
             int firstMatch = thisString.IndexOf(firstEncounterMatch, count);
+            if (firstMatch < 0)
+                return string.Empty;
             // IndexOf compares with the current culture. A missing end marker gives -1, which
             // makes the length negative and the result empty.
             int secondMatch = thisString.IndexOf(secondEncounterMatch, firstMatch + firstMatchLength);

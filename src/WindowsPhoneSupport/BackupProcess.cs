@@ -79,10 +79,10 @@ namespace Wp7EasyBackup.WindowsPhoneSupport
                 if (string.IsNullOrEmpty(output) || !_receiveProgress)
                     return;
 
-                // Takes the text between the first ": " and the next "%", so "Progress: 42%" gives
+                // Takes the text between the last ": " and the next "%", so "Progress: 42%" gives
                 // 42. A line that does not parse throws and is dropped by the catch, leaving
                 // Percent unchanged.
-                Percent = Helpers.BasicStringExtensions.Extract(output, ": ", "%").ToInt();
+                Percent = Helpers.BasicStringExtensions.Extract(output, ": ", "%", output.LastIndexOf(": ")).ToInt();
 
                 Wp7EasyBackup.ViewModels.ViewAndModelManager.ExecuteInUiThread(() =>
                                                                                    {

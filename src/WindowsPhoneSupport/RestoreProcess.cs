@@ -77,9 +77,9 @@ namespace Wp7EasyBackup.WindowsPhoneSupport
                     return; 
 
                 // Warning: Restore completion percentage: 1%
-                Percent = Helpers.BasicStringExtensions.Extract(output, ": ", "%").ToInt();
+                Percent = Helpers.BasicStringExtensions.Extract(output, ": ", "%", output.LastIndexOf(": ")).ToInt();
 
-                // Reached only when the line parsed. A line without a number between the first ":
+                // Reached only when the line parsed. A line without a number between the last ":
                 // " and the next "%" throws above and is dropped, so Percent keeps its last value.
                 Wp7EasyBackup.ViewModels.ViewAndModelManager.ExecuteInUiThread(() =>
                                                                                    {

@@ -137,11 +137,13 @@ namespace Wp7EasyBackup.WindowsPhoneSupport
 
                 CloseZune();
 
-                var process = StartProcess(e.Argument.ToString());
-                process.BeginOutputReadLine();
-                process.OutputDataReceived += ProcessOutputDataReceived;
+                using (var process = StartProcess(e.Argument.ToString()))
+                {
+                    process.OutputDataReceived += ProcessOutputDataReceived;
+                    process.BeginOutputReadLine();
 
-                process.WaitForExit();
+                    process.WaitForExit();
+                }
 
                 // Order matters. The package is removed and OperationInProgress cleared before the
                 // completed event, so handlers already see the operation as finished.
@@ -183,16 +185,19 @@ namespace Wp7EasyBackup.WindowsPhoneSupport
 
                 CloseZune();
 
-                var process = StartProcess(arguments);
-
-                process.WaitForExit();
+                string output;
+                using (var process = StartProcess(arguments))
+                {
+                    output = process.StandardOutput.ReadToEnd();
+                    process.WaitForExit();
+                }
                 OperationInProgress = false;
 
                 RaiseOperationCompletedEvent();
 
                 Logger.Log("Running process... DONE");
 
-                return process.StandardOutput.ReadToEnd();
+                return output;
             }
             catch (Exception exception)
             {

@@ -50,7 +50,7 @@ namespace UpdateWP
                     return 1;
                 }
 
-                ReportProgress();
+                ReportProgress("Progress");
                 File.Copy(phoneFile, backupFile, true);
                 return 0;
             }
@@ -61,16 +61,16 @@ namespace UpdateWP
                 return 1;
             }
 
-            ReportProgress();
+            ReportProgress("Warning: Restore completion percentage");
             File.Copy(backupFile, phoneFile, true);
             return 0;
         }
 
-        private static void ReportProgress()
+        private static void ReportProgress(string label)
         {
             for (int percent = 1; percent <= 100; percent++)
             {
-                Console.WriteLine("Progress: {0}%", percent);
+                Console.WriteLine("{0}: {1}%", label, percent);
                 Thread.Sleep(20);
             }
         }
