@@ -38,14 +38,14 @@ namespace Wp7EasyBackup.ViewModels
 
             // A new process object per click. Both callbacks run on the UI thread through
             // ExecuteInUiThread.
-            var backupProcess = new RestoreProcess();
-            backupProcess.Start(() =>
+            var restoreProcess = new RestoreProcess();
+            restoreProcess.Start(() =>
                                     {
-                                        Percent = backupProcess.Percent;
-                                        IsReady = !backupProcess.OperationInProgress;
+                                        Percent = restoreProcess.Percent;
+                                        IsReady = !restoreProcess.OperationInProgress;
                                     }, () =>
                                            {
-                                               // When the backup is complete
+                                               // When the restore is complete
                                                IsReady = true;
                                                // Resets the bar after completion, whether the tool
                                                // succeeded or failed.
