@@ -106,9 +106,9 @@ namespace Wp7EasyBackup.Helpers
         /// <param name="thisString">String to extract from</param>
         /// <param name="firstEncounterMatch">String to indicate the beginning of the extraction</param>
         /// <param name="secondEncounterMatch">String to indicate the end of the extraction</param>
-        /// <param name="count">Search start position</param>
+        /// <param name="startIndex">Search start position</param>
         /// <returns></returns>
-        public static string Extract(this string thisString, string firstEncounterMatch, string secondEncounterMatch, int count)
+        public static string Extract(this string thisString, string firstEncounterMatch, string secondEncounterMatch, int startIndex)
         {
             // Test for the empty string condition
             if(string.IsNullOrEmpty(thisString))
@@ -121,7 +121,7 @@ namespace Wp7EasyBackup.Helpers
             int firstMatchLength = firstEncounterMatch.Length;
             int secondMatchLength = secondEncounterMatch.Length;
             
-            int firstMatch = thisString.IndexOf(firstEncounterMatch, count);
+            int firstMatch = thisString.IndexOf(firstEncounterMatch, startIndex);
             if (firstMatch < 0)
                 return string.Empty;
             // IndexOf compares with the current culture. A missing end marker gives -1, which
