@@ -217,8 +217,8 @@ namespace Wp7EasyBackup.Helpers
         /// <returns></returns>
         public static string ToEncoding(string text, System.Text.Encoding toEncoding)
         {
-            // Code page 1200 is UTF-16 little-endian, the in-memory form of .NET strings.
-            return ToEncoding(text, System.Text.Encoding.GetEncoding(1200), toEncoding);
+            // Encoding.Unicode is UTF-16 little-endian, the in-memory form of .NET strings.
+            return ToEncoding(text, System.Text.Encoding.Unicode, toEncoding);
         }
     }
 }
